@@ -119,7 +119,7 @@ namespace BIS_M_WinCE_App {
 				position += values[i].Length;
 				
 				if (values[i].Length > 0 && values[i].Length != digits) {
-					tbNewData.Select(position + i + 1, values[i].Length);
+					tbNewData.Select(position - values[i].Length + i, values[i].Length);
 					ShowError("Use " + digits + "-digit " + GetFormatName(DataFormat) + " format!");
 					return false;
 				}
@@ -132,7 +132,7 @@ namespace BIS_M_WinCE_App {
 				try {
 					Convert.ToUInt32(values[i], GetRadix(DataFormat));
 				} catch (FormatException) {
-					tbNewData.Select(position + i + 1, values[i].Length);
+					tbNewData.Select(position - values[i].Length + i, values[i].Length);
 					ShowError(GetInvalidFormatMessage(DataFormat));
 					return false;
 				}
