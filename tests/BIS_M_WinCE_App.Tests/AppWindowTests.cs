@@ -53,30 +53,38 @@ namespace BIS_M_WinCE_App {
 		 */
 		[Fact]
 		public void NewAndEditShowTheItemAfterOk() {
-			using (AppWindow window = new AppWindow()) {
+			using (AppWindow window = new AppWindow())
+			using (ErrorBoxes errors = new ErrorBoxes()) {
 				window.Show();
 				DataGrid grid = Dialogs.Get<DataGrid>(window, "dataGrid");
 				
-				Dialogs.WhenOpen(form => form is EditData, form => {
-					Dialogs.Get<TextBox>(form, "tbNewData").Text = "Hi";
-					Dialogs.Get<ComboBox>(form, "lbDataFormat").SelectedIndex = 2;
-					Dialogs.Get<Button>(form, "btnOk").PerformClick();
-				});
-				Dialogs.Get<Button>(window, "btnNew").PerformClick();
+				EditWithOk(window, "btnNew", "0", "Hi", 2);
 				Assert.Equal(new object[] { 0u, "HE", "48 69", 2u }, Enumerable.Range(0, 4).Select(column => grid[0, column]));
 				
 				Dialogs.WhenOpen(form => form is EditData, form => form.Close());
 				Dialogs.Get<Button>(window, "btnNew").PerformClick();
 				Assert.Equal(1, window.BindingContext[grid.DataSource].Count);
 				
-				Dialogs.WhenOpen(form => form is EditData, form => {
-					Dialogs.Get<TextBox>(form, "tbNewAddress").Text = "16";
-					Dialogs.Get<ComboBox>(form, "lbDataFormat").SelectedIndex = 3;
-					Dialogs.Get<Button>(form, "btnOk").PerformClick();
-				});
-				Dialogs.Get<Button>(window, "btnEdit").PerformClick();
+				EditWithOk(window, "btnEdit", "16", "48 69", 3);
 				Assert.Equal(new object[] { 16u, "BI", "01001000 01101001", 2u }, Enumerable.Range(0, 4).Select(column => grid[0, column]));
+				Assert.Empty(errors.Shown);
 			}
+		}
+		
+		/**
+		 * Clicks a button of the main window and gives the dialog it opens an address, data and format, then OK
+		 */
+		private static void EditWithOk(AppWindow window, string button, string address, string data, int format) {
+			Dialogs.WhenOpen(form => form is EditData, form => {
+				Dialogs.Get<TextBox>(form, "tbNewAddress").Text = address;
+				Dialogs.Get<TextBox>(form, "tbNewData").Text = data;
+				Dialogs.Get<ComboBox>(form, "lbDataFormat").SelectedIndex = format;
+				Dialogs.Get<Button>(form, "btnOk").PerformClick();
+				if (form.DialogResult != DialogResult.OK) {
+					form.Close();
+				}
+			});
+			Dialogs.Get<Button>(window, button).PerformClick();
 		}
 	}
 }

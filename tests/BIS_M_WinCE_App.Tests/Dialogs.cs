@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -28,20 +29,6 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Message of the error box that an action shows, closed at once; null when it shows none
-		 */
-		public static string Refusal(Action action) {
-			string message = null;
-			using (WhenOpen(form => form.Text == "ERROR", form => {
-				message = (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-				form.Close();
-			})) {
-				action();
-			}
-			return message;
-		}
-		
-		/**
 		 * Control of a form by its name
 		 */
 		public static T Get<T>(Form form, string name) where T : Control {
@@ -53,6 +40,41 @@ namespace BIS_M_WinCE_App {
 		 */
 		public static void Call(object target, string method, params object[] args) {
 			target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(target, args);
+		}
+	}
+	
+	/**
+	 * Closes each error box as soon as it shows and keeps its message, so that no box holds up a test
+	 */
+	sealed class ErrorBoxes : IDisposable {
+		
+		public readonly List<string> Shown = new List<string>();
+		private readonly Timer timer = new Timer();
+		
+		public ErrorBoxes() {
+			timer.Interval = 50;
+			timer.Tick += delegate {
+				foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.Text == "ERROR").ToList()) {
+					Shown.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+					box.Close();
+				}
+			};
+			timer.Start();
+		}
+		
+		/**
+		 * Message of the error box that an action shows; null when it shows none
+		 */
+		public string Of(Action action) {
+			Shown.Clear();
+			action();
+			string message = Shown.LastOrDefault();
+			Shown.Clear();
+			return message;
+		}
+		
+		public void Dispose() {
+			timer.Dispose();
 		}
 	}
 }

@@ -9,6 +9,7 @@ namespace BIS_M_WinCE_App {
 		
 		private DataGridItemCollection items = new DataGridItemCollection();
 		private EditData dialog;
+		private ErrorBoxes errors;
 		
 		private TextBox Address { get { return Dialogs.Get<TextBox>(dialog, "tbNewAddress"); } }
 		private TextBox Data { get { return Dialogs.Get<TextBox>(dialog, "tbNewData"); } }
@@ -20,6 +21,7 @@ namespace BIS_M_WinCE_App {
 		 * Shows the dialog on an item, as the main window does
 		 */
 		private void Open(string format, string data, uint address) {
+			errors = new ErrorBoxes();
 			items.Add(new DataGridItem { Address = address, Format = format, Data = data });
 			dialog = new EditData(ref items, 0);
 			dialog.Show();
@@ -34,8 +36,13 @@ namespace BIS_M_WinCE_App {
 			Dialogs.Call(dialog, "tbNewData_KeyPress", Data, new KeyPressEventArgs(key));
 		}
 		
+		/**
+		 * Closes the dialog; an error box that the test did not ask for fails it
+		 */
 		public void Dispose() {
 			dialog.Dispose();
+			errors.Dispose();
+			Assert.Empty(errors.Shown);
 		}
 		
 		/**
@@ -96,7 +103,7 @@ namespace BIS_M_WinCE_App {
 			
 			for (int i = 0; i < cases.GetLength(0); i++) {
 				Data.Text = cases[i, 0];
-				Assert.Equal(cases[i, 1], Dialogs.Refusal(() => Format.SelectedIndex = 3));
+				Assert.Equal(cases[i, 1], errors.Of(() => Format.SelectedIndex = 3));
 				Assert.Equal(cases[i, 0], Data.Text);
 				Assert.Equal(2, Format.SelectedIndex);
 				Assert.Equal("HE", dialog.DataFormat);
@@ -105,7 +112,7 @@ namespace BIS_M_WinCE_App {
 			Data.Text = "";
 			Format.SelectedIndex = 0;
 			Data.Text = new string('A', 7282);
-			Assert.Equal("Editing data more than 7281 bytes is not allowed for BINARY!", Dialogs.Refusal(() => Format.SelectedIndex = 3));
+			Assert.Equal("Editing data more than 7281 bytes is not allowed for BINARY!", errors.Of(() => Format.SelectedIndex = 3));
 			Assert.Equal(new object[] { 7282, 0, "CH" }, new object[] { Data.Text.Length, Format.SelectedIndex, dialog.DataFormat });
 		}
 		
@@ -190,22 +197,22 @@ namespace BIS_M_WinCE_App {
 		[Fact]
 		public void OkRefusalsKeepTheDialogOpen() {
 			Open("HE", "", 0);
-			Assert.Null(Dialogs.Refusal(Ok.PerformClick));
+			Assert.Null(errors.Of(Ok.PerformClick));
 			
 			Data.Text = "41 4 42";
-			Assert.Equal("Use 2-digit HEX format!", Dialogs.Refusal(Ok.PerformClick));
+			Assert.Equal("Use 2-digit HEX format!", errors.Of(Ok.PerformClick));
 			Assert.Equal(new[] { 3, 1 }, new[] { Data.SelectionStart, Data.SelectionLength });
 			
 			Data.Text = "41 4G";
-			Assert.Equal("Invalid Hexadecimal format!", Dialogs.Refusal(Ok.PerformClick));
+			Assert.Equal("Invalid Hexadecimal format!", errors.Of(Ok.PerformClick));
 			Assert.Equal(new[] { 3, 2 }, new[] { Data.SelectionStart, Data.SelectionLength });
 			
 			Data.Text = "41 42";
 			Address.Text = "1048576";
-			Assert.Equal("Address and Data may exceed memory!", Dialogs.Refusal(Ok.PerformClick));
+			Assert.Equal("Address and Data may exceed memory!", errors.Of(Ok.PerformClick));
 			
 			Format.SelectedIndex = 0;
-			Assert.Equal("Address and Data may exceed memory!", Dialogs.Refusal(Ok.PerformClick));
+			Assert.Equal("Address and Data may exceed memory!", errors.Of(Ok.PerformClick));
 			
 			Assert.Equal(DialogResult.None, dialog.DialogResult);
 			Assert.Equal("", items[0].Data);
