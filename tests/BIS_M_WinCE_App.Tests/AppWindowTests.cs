@@ -35,9 +35,9 @@ namespace BIS_M_WinCE_App {
 				window.Show();
 				Application.DoEvents();
 				bool second = false;
-				Dialogs.WhenOpen(form => form is AppWindow && form != window, form => { second = true; form.Close(); });
-				
-				typeof(AppWindow).Assembly.GetType("BIS_M_WinCE_App.Program").GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+				using (Dialogs.WhenOpen(form => form is AppWindow && form != window, form => { second = true; form.Close(); })) {
+					typeof(AppWindow).Assembly.GetType("BIS_M_WinCE_App.Program").GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+				}
 				for (int i = 0; i < 100 && window.ClientSize != Screen.PrimaryScreen.Bounds.Size; i++) {
 					Application.DoEvents();
 					Thread.Sleep(20);

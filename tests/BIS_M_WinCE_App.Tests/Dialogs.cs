@@ -39,7 +39,7 @@ namespace BIS_M_WinCE_App {
 		 * Calls a private method of the program
 		 */
 		public static void Call(object target, string method, params object[] args) {
-			target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(target, args);
+			target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
 		}
 	}
 	

@@ -56,9 +56,10 @@ namespace BIS_M_WinCE_App {
 			
 			Assert.Equal(new[] { "16", "072 105", "17", "Edit data... [BYTE]" }, new[] { Address.Text, Data.Text, Position.Text, dialog.Text });
 			Assert.Equal(1, Format.SelectedIndex);
-			foreach (string title in new[] { "[CHAR]", "[BYTE]", "[HEX]", "[BIN]" }) {
-				Format.SelectedIndex = Array.IndexOf(new[] { "[CHAR]", "[BYTE]", "[HEX]", "[BIN]" }, title);
-				Assert.Equal("Edit data... " + title, dialog.Text);
+			string[] titles = { "[CHAR]", "[BYTE]", "[HEX]", "[BIN]" };
+			for (int i = 0; i < 4; i++) {
+				Format.SelectedIndex = i;
+				Assert.Equal("Edit data... " + titles[i], dialog.Text);
 			}
 		}
 		
@@ -230,7 +231,7 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Job 9: an address typed in "Adr.:" moves the cursor to its byte, held at the last one in Bin
+		 * Job 9: an address typed in "Adr.:" moves the cursor to its byte, Enter returns to the data field, the cursor is held at the last one in Bin
 		 */
 		[Fact]
 		public void AddressMovesTheCursor() {
@@ -238,6 +239,7 @@ namespace BIS_M_WinCE_App {
 			Position.Text = "18";
 			Dialogs.Call(dialog, "tbDataPos_KeyPress", Position, new KeyPressEventArgs('\r'));
 			Assert.Equal(6, Data.SelectionStart);
+			Assert.Same(Data, dialog.ActiveControl);
 			
 			Format.SelectedIndex = 3;
 			Position.Text = "9000";
