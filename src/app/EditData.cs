@@ -677,12 +677,12 @@ namespace BIS_M_WinCE_App {
 				string text = key.ToString();
 				
 				if (selectionStart % 4 == 0) {
+					if (key > '2') {
+						return;
+					}
 					if (selectionStart == tbNewData.Text.Length) {
 						tbNewData.Text = tbNewData.Text + text + "00";
 						tbNewData.SelectionStart = selectionStart + 1;
-						return;
-					}
-					if (key > '2') {
 						return;
 					}
 					tbNewData.Select(selectionStart, 1);
@@ -694,12 +694,12 @@ namespace BIS_M_WinCE_App {
 						tbNewData.SelectionStart = selectionStart + 1;
 					}
 				} else if (selectionStart % 4 == 3) {
+					if (key > '2') {
+						return;
+					}
 					if (selectionStart == tbNewData.Text.Length) {
 						tbNewData.Text = tbNewData.Text + " " + text + "00";
 						tbNewData.SelectionStart = selectionStart + 2;
-						return;
-					}
-					if (key > '2') {
 						return;
 					}
 					tbNewData.Select(selectionStart, 2);

@@ -150,8 +150,13 @@ namespace BIS_M_WinCE_App {
 			Press(9, '5');
 			Press(13, '6');
 			Press(18, '6');
+			Press(19, '3');
 			
 			Assert.Equal("100 200 250 200 250", Data.Text);
+			
+			Data.Text = "";
+			Press(0, '9');
+			Assert.Equal("", Data.Text);
 		}
 		
 		/**
