@@ -32,7 +32,7 @@ namespace BIS_M_WinCE_App {
 		 */
 		private void Press(int position, char key) {
 			Data.SelectionStart = position;
-			Dialogs.Call(dialog, "timer1_Tick", null, EventArgs.Empty);
+			Dialogs.Call(dialog, "InputTimer_Tick", null, EventArgs.Empty);
 			Dialogs.Call(dialog, "tbNewData_KeyPress", Data, new KeyPressEventArgs(key));
 		}
 		
@@ -52,7 +52,7 @@ namespace BIS_M_WinCE_App {
 		public void ShowsItsItem() {
 			Open("BY", "072 105", 16);
 			Data.SelectionStart = 4;
-			Dialogs.Call(dialog, "timer1_Tick", null, EventArgs.Empty);
+			Dialogs.Call(dialog, "InputTimer_Tick", null, EventArgs.Empty);
 			
 			Assert.Equal(new[] { "16", "072 105", "17", "Edit data... [BYTE]" }, new[] { Address.Text, Data.Text, Position.Text, dialog.Text });
 			Assert.Equal(1, Format.SelectedIndex);

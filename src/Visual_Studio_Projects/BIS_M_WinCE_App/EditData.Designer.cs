@@ -97,7 +97,7 @@ namespace BIS_M_WinCE_App {
 			
 			// InputTimer
 			this.InputTimer.Interval = 25;
-			this.InputTimer.Tick += new System.EventHandler(this.timer1_Tick);
+			this.InputTimer.Tick += new System.EventHandler(this.InputTimer_Tick);
 			
 			// btnClear
 			this.btnClear.Font = new System.Drawing.Font("Arial", 7F, System.Drawing.FontStyle.Regular);

@@ -747,7 +747,7 @@ namespace BIS_M_WinCE_App {
 		/**
 		 * On timer: shows the address of the cursor position
 		 */
-		private void timer1_Tick(object sender, EventArgs e) {
+		private void InputTimer_Tick(object sender, EventArgs e) {
 			try {
 				try {
 					timerevent = true;
