@@ -76,7 +76,7 @@ namespace BIS_M_WinCE_App {
 				case "BY":
 					string[] values = tbNewData.Text.Split(' ');
 					
-					if (values.Length + (long)Convert.ToUInt32(tbNewAddress.Text) > 1048577L) {
+					if (values.Length + Convert.ToUInt32(tbNewAddress.Text) > 1048577L) {
 						ShowError("Address and Data may exceed memory!");
 						return;
 					}
@@ -89,7 +89,7 @@ namespace BIS_M_WinCE_App {
 					break;
 					
 				default:
-					if (tbNewData.Text.Length + (long)Convert.ToUInt32(tbNewAddress.Text) > 1048577L) {
+					if (tbNewData.Text.Length + Convert.ToUInt32(tbNewAddress.Text) > 1048577L) {
 						ShowError("Address and Data may exceed memory!");
 						return;
 					}
@@ -103,7 +103,7 @@ namespace BIS_M_WinCE_App {
 			input[binding_idx].Data = tbNewData.Text;
 			input[binding_idx].Length = length;
 			
-			base.DialogResult = DialogResult.OK;
+			this.DialogResult = DialogResult.OK;
 		}
 
 		/**
@@ -688,7 +688,7 @@ namespace BIS_M_WinCE_App {
 					tbNewData.Select(selectionStart, 1);
 					tbNewData.SelectedText = text;
 					
-					if (key == '2' && (DigitAt(selectionStart + 1) > 5u || (DigitAt(selectionStart + 1) == 5u && DigitAt(selectionStart + 2) > 5u))) {
+					if (key == '2' && (DigitAt(selectionStart + 1) > 5 || (DigitAt(selectionStart + 1) == 5 && DigitAt(selectionStart + 2) > 5))) {
 						tbNewData.Select(selectionStart + 1, 2);
 						tbNewData.SelectedText = "00";
 						tbNewData.SelectionStart = selectionStart + 1;
@@ -705,13 +705,13 @@ namespace BIS_M_WinCE_App {
 					tbNewData.Select(selectionStart, 2);
 					tbNewData.SelectedText = " " + text;
 					
-					if (key == '2' && (DigitAt(selectionStart + 2) > 5u || (DigitAt(selectionStart + 2) == 5u && DigitAt(selectionStart + 3) > 5u))) {
+					if (key == '2' && (DigitAt(selectionStart + 2) > 5 || (DigitAt(selectionStart + 2) == 5 && DigitAt(selectionStart + 3) > 5))) {
 						tbNewData.Select(selectionStart + 2, 2);
 						tbNewData.SelectedText = "00";
 						tbNewData.SelectionStart = selectionStart + 2;
 					}
 				} else if (selectionStart % 4 == 1) {
-					if (DigitAt(selectionStart - 1) == 2u) {
+					if (DigitAt(selectionStart - 1) == 2) {
 						if (key == '5') {
 							tbNewData.Select(selectionStart + 1, 1);
 							tbNewData.SelectedText = "0";
@@ -723,7 +723,7 @@ namespace BIS_M_WinCE_App {
 					tbNewData.Select(selectionStart, 1);
 					tbNewData.SelectedText = text;
 				} else {
-					if (key > '5' && DigitAt(selectionStart - 2) == 2u && DigitAt(selectionStart - 1) == 5u) {
+					if (key > '5' && DigitAt(selectionStart - 2) == 2 && DigitAt(selectionStart - 1) == 5) {
 						return;
 					}
 					tbNewData.Select(selectionStart, 1);
@@ -749,28 +749,26 @@ namespace BIS_M_WinCE_App {
 		 */
 		private void InputTimer_Tick(object sender, EventArgs e) {
 			try {
-				try {
-					timerevent = true;
+				timerevent = true;
+				
+				if (tbNewAddress.Text != null && tbNewAddress.Text.Length > 0) {
 					
-					if (tbNewAddress.Text != null && tbNewAddress.Text.Length > 0) {
-						
-						uint address = Convert.ToUInt32(tbNewAddress.Text);
-						selectionStart = tbNewData.SelectionStart;
-						
-						int divisor;
-						
-						switch (DataFormat) {
-							case "HE": divisor = 3; break;
-							case "BI": divisor = 9; break;
-							case "BY": divisor = 4; break;
-							default: divisor = 1; break;
-						}
-						
-						tbDataPos.Text = Convert.ToString(address + selectionStart / divisor);
+					uint address = Convert.ToUInt32(tbNewAddress.Text);
+					selectionStart = tbNewData.SelectionStart;
+					
+					int divisor;
+					
+					switch (DataFormat) {
+						case "HE": divisor = 3; break;
+						case "BI": divisor = 9; break;
+						case "BY": divisor = 4; break;
+						default: divisor = 1; break;
 					}
-				} catch (Exception) {
-					tbDataPos.Text = "";
+					
+					tbDataPos.Text = Convert.ToString(address + selectionStart / divisor);
 				}
+			} catch (Exception) {
+				tbDataPos.Text = "";
 			} finally {
 				timerevent = false;
 			}
@@ -789,7 +787,7 @@ namespace BIS_M_WinCE_App {
 		 */
 		private uint CalcCursorSelection(uint newAddress, uint setAddress) {
 			
-			uint selection = 0u;
+			uint selection = 0;
 			
 			if (setAddress >= newAddress) {
 				switch (DataFormat) {
