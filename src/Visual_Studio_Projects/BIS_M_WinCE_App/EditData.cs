@@ -77,7 +77,7 @@ namespace BIS_M_WinCE_App {
 					string[] values = tbNewData.Text.Split(' ');
 					
 					if (values.Length + Convert.ToUInt32(tbNewAddress.Text) > 1048577L) {
-						ShowError("Address and Data may exceed memory!");
+						Common.ErrorMsgBox("Address and Data may exceed memory!");
 						return;
 					}
 					
@@ -90,7 +90,7 @@ namespace BIS_M_WinCE_App {
 					
 				default:
 					if (tbNewData.Text.Length + Convert.ToUInt32(tbNewAddress.Text) > 1048577L) {
-						ShowError("Address and Data may exceed memory!");
+						Common.ErrorMsgBox("Address and Data may exceed memory!");
 						return;
 					}
 					
@@ -120,12 +120,12 @@ namespace BIS_M_WinCE_App {
 				
 				if (values[i].Length > 0 && values[i].Length != digits) {
 					tbNewData.Select(position - values[i].Length + i, values[i].Length);
-					ShowError("Use " + digits + "-digit " + GetFormatName(DataFormat) + " format!");
+					Common.ErrorMsgBox("Use " + digits + "-digit " + GetFormatName(DataFormat) + " format!");
 					return false;
 				}
 				
 				if (values[i].Length == 0) {
-					ShowError("Too much space used!");
+					Common.ErrorMsgBox("Too much space used!");
 					return false;
 				}
 				
@@ -133,7 +133,7 @@ namespace BIS_M_WinCE_App {
 					Convert.ToUInt32(values[i], GetRadix(DataFormat));
 				} catch (FormatException) {
 					tbNewData.Select(position - values[i].Length + i, values[i].Length);
-					ShowError(GetInvalidFormatMessage(DataFormat));
+					Common.ErrorMsgBox(GetInvalidFormatMessage(DataFormat));
 					return false;
 				}
 			}
@@ -305,13 +305,13 @@ namespace BIS_M_WinCE_App {
 						
 						if (values[idx].Length == 0) {
 							SetLbDataFormatIndex(format);
-							ShowError("Too much space used!");
+							Common.ErrorMsgBox("Too much space used!");
 							return false;
 						}
 						
 						if (values[idx].Length != digits) {
 							SetLbDataFormatIndex(format);
-							ShowError("Use " + digits + "-digit " + GetFormatName(format) + " format!");
+							Common.ErrorMsgBox("Use " + digits + "-digit " + GetFormatName(format) + " format!");
 							return false;
 						}
 						
@@ -328,7 +328,7 @@ namespace BIS_M_WinCE_App {
 				}
 			} catch (FormatException) {
 				SetLbDataFormatIndex(format);
-				ShowError("Invalid " + GetFormatName(format) + " value at char " + idx.ToString() + "!");
+				Common.ErrorMsgBox("Invalid " + GetFormatName(format) + " value at char " + idx.ToString() + "!");
 				return false;
 			}
 			
@@ -414,17 +414,6 @@ namespace BIS_M_WinCE_App {
 				case "BI": return "Invalid binary format!";
 				default: return "Invalid decimal format!";
 			}
-		}
-		
-		/**
-		 * Shows an error message
-		 */
-		private static void ShowError(string message) {
-			MessageBox.Show(message, "ERROR", 
-				MessageBoxButtons.OK, 
-				MessageBoxIcon.Hand,
-				MessageBoxDefaultButton.Button1
-			);
 		}
 		
 		/**
