@@ -11,7 +11,7 @@ namespace BIS_M_WinCE_App {
 	public class AppWindowTests {
 		
 		/**
-		 * Job 1: the main window carries its caption and shows the items of its collection
+		 * The main window carries its caption and shows the items of its collection
 		 */
 		[Fact]
 		public void ShowsCaptionAndItemColumns() {
@@ -27,7 +27,7 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Job 2: a second start finds the open window, maximizes it and ends without a window of its own
+		 * A second start finds the open window, maximizes it and ends without a window of its own
 		 */
 		[Fact]
 		public void SecondStartMaximizesTheFirstWindow() {
@@ -49,7 +49,7 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Job 3: "New" and "Edit" open the dialog on an item, the grid shows it after OK, a new item is kept only after OK
+		 * "New" and "Edit" open the dialog on an item, the grid shows it after OK, a new item is kept only after OK
 		 */
 		[Fact]
 		public void NewAndEditShowTheItemAfterOk() {

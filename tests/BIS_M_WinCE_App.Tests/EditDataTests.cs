@@ -46,7 +46,7 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Job 4: address, data, format in the list and the title, address of the cursor
+		 * Address, data, format in the list and the title, address of the cursor
 		 */
 		[Fact]
 		public void ShowsItsItem() {
@@ -64,7 +64,7 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Job 5: choosing a format converts the data, and back
+		 * Choosing a format converts the data, and back
 		 */
 		[Fact]
 		public void ConvertsBetweenFormats() {
@@ -118,7 +118,7 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Job 6: typing keeps the grid of values and takes only digits, Char inserts at the end and overwrites inside, Delete does nothing
+		 * Typing keeps the grid of values and takes only digits, Char inserts at the end and overwrites inside, Delete does nothing
 		 */
 		[Fact]
 		public void TypingKeepsTheFormat() {
@@ -183,7 +183,7 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Job 7: OK gives the item its address, format, data and number of bytes
+		 * OK gives the item its address, format, data and number of bytes
 		 */
 		[Fact]
 		public void OkStoresTheItem() {
@@ -225,7 +225,7 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Job 8: "clear" sets the address to 0 and empties the data
+		 * "clear" sets the address to 0 and empties the data
 		 */
 		[Fact]
 		public void ClearEmptiesAddressAndData() {
@@ -236,7 +236,7 @@ namespace BIS_M_WinCE_App {
 		}
 		
 		/**
-		 * Job 9: an address typed in "Adr.:" moves the cursor to its byte, Enter returns to the data field, the cursor is held at the last one in Bin
+		 * An address typed in "Adr.:" moves the cursor to its byte, Enter returns to the data field, the cursor is held at the last one in Bin
 		 */
 		[Fact]
 		public void AddressMovesTheCursor() {
